@@ -1,0 +1,8 @@
+namespace DB
+{
+    public class DragonData
+    {
+        public long Level;
+        public int tendency;
+    }
+}

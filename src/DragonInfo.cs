@@ -1,0 +1,8 @@
+namespace DB
+{
+    public class DragonInfo
+    {
+        public long level;
+        public int tendency;
+    }
+}

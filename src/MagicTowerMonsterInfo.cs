@@ -1,0 +1,4 @@
+public class MagicTowerMonsterInfo
+{
+    public long internalId;
+}

@@ -1,0 +1,9 @@
+using UI;
+
+public class MarchAllocDlg : Dialog
+{
+    public enum MarchType
+    {
+        monsterAttack
+    }
+}

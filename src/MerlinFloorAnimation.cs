@@ -1,0 +1,28 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The floor's room. Its animation clip is missing art, so a climb ends at once.
+/// </summary>
+public class MerlinFloorAnimation : MonoBehaviour
+{
+    [SerializeField]
+    private Transform _door;
+
+    private UserMerlinTowerData _roomData;
+
+    public void SetCurrentRoomData(UserMerlinTowerData data)
+    {
+        _roomData = data;
+    }
+
+    public Vector3 GetDoorPosition()
+    {
+        return _door.position;
+    }
+
+    public void PlayAnimation(Action onFinished)
+    {
+        onFinished();
+    }
+}

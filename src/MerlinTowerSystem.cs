@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MerlinTowerSystem : MonoBehaviour
+{
+    public void EnterKingdom()
+    {
+        gameObject.SetActive(false);
+    }
+}
