@@ -9,11 +9,9 @@ public class MerlinFloorAnimation : MonoBehaviour
     [SerializeField]
     private Transform _door;
 
-    private UserMerlinTowerData _roomData;
-
     public void SetCurrentRoomData(UserMerlinTowerData data)
     {
-        _roomData = data;
+        // The room's look comes from the floor's art, which is missing.
     }
 
     public Vector3 GetDoorPosition()

@@ -131,7 +131,8 @@ public class Transform : Component
 }
 
 /// <summary>
-/// One world unit is one pixel, and the screen's origin is the camera's position.
+/// One world unit is one pixel and the screen's origin is the camera; a ray leaves the camera
+/// through the screen point, one unit ahead.
 /// </summary>
 public class Camera : MonoBehaviour
 {
@@ -142,13 +143,12 @@ public class Camera : MonoBehaviour
 
     public Ray ScreenPointToRay(Vector3 position)
     {
-        return new Ray { origin = transform.position, direction = new Vector3(position.x, position.y, 1f).normalized };
+        return new Ray { direction = new Vector3(position.x, position.y, 1f).normalized };
     }
 }
 
 public struct Ray
 {
-    public Vector3 origin;
     public Vector3 direction;
 }
 
