@@ -112,8 +112,7 @@ public class MerlinFloorHud : Dialog
         float percent = TowerData.capacity * 1f / TowerData.maxCapacity;
         _slider.value = percent;
         // Rounded to two decimals, so 1/3 shows as "33.33%".
-        double percentDouble = System.Math.Round(percent * 100f, 2);
-        _troopPercent.text = string.Format("{0}%", percentDouble);
+        _troopPercent.text = string.Format("{0}%", Math.Round(percent * 100f, 2));
     }
 
     public void OnPlayerInfoClicked()
@@ -134,21 +133,18 @@ public class MerlinFloorHud : Dialog
             // 出兵信息
             if (data.ContainsKey("start_troops") && data["start_troops"] != null)
             {
-                Hashtable t = data["start_troops"] as Hashtable;
-                troops = t;
+                troops = data["start_troops"] as Hashtable;
             }
             // 挑戰怪物id
             if (data.ContainsKey("defender_id") && data["defender_id"] != null)
             {
-                long id = Utils.TryParseLong(data, "defender_id");
-                monsterId = id;
-                monsterInfo = ConfigManager.inst.DB_MagicTowerMonster.GetData(id);
+                monsterId = Utils.TryParseLong(data, "defender_id");
+                monsterInfo = ConfigManager.inst.DB_MagicTowerMonster.GetData(monsterId);
             }
             // 挑戰怪物name
             if (data.ContainsKey("defender_name") && data["defender_name"] != null)
             {
-                string name = data["defender_name"].ToString();
-                monsterName = name;
+                monsterName = data["defender_name"].ToString();
             }
             // 挑戰是否成功
             if (data.ContainsKey("win") && data["win"] != null)
@@ -174,21 +170,16 @@ public class MerlinFloorHud : Dialog
         UIManager.inst.BackToPreDlg(null, null);
 
         DB.DragonData dragonData = PlayerData.inst.dragonData;
-        long level = 0;
-        if (dragonData != null)
+        MerlinTowerAttackShowPara para = new MerlinTowerAttackShowPara
         {
-            level = dragonData.Level;
-        }
-        MerlinTowerAttackShowPara _para = new MerlinTowerAttackShowPara
-        {
-            dragon = dragonData == null ? null : new DB.DragonInfo { level = level, tendency = dragonData.tendency },
+            dragon = dragonData == null ? null : new DB.DragonInfo { level = dragonData.Level, tendency = dragonData.tendency },
             targetName = monsterName,
             troops = troops
         };
 
         UIManager.inst.OpenPopup("MerlinTower/MerlinTowerAttackShowPopup", new MerlinTowerAttackShowPopup.Parameter
         {
-            para = _para,
+            para = para,
             towerData = TowerData,
             isWin = _isWin,
             warReportData = _warReportDetail
@@ -451,12 +442,10 @@ public class MerlinFloorHud : Dialog
         }
 
         MessageBoxWith2Buttons.Parameter param = new MessageBoxWith2Buttons.Parameter();
-        string id_tower_enter_mines_button = ScriptLocalization.GetWithPara("tower_enter_mines_button", new Dictionary<string, string>() { { "0", towerMainInfo.MineLevel.ToString() } }, true);
+        param.title = ScriptLocalization.GetWithPara("tower_enter_mines_button", new Dictionary<string, string>() { { "0", towerMainInfo.MineLevel.ToString() } }, true);
         // Speed is taken as per second: times 3600 gives the hourly yield shown, for example 5 *
         // 3600 = 18000.
-        string id_tower_enter_mine_description = ScriptLocalization.GetWithPara("tower_enter_mine_description", new Dictionary<string, string>() { { "0", Utils.FormatShortThousands(towerMainInfo.Speed * 3600) } }, true);
-        param.title = id_tower_enter_mines_button;
-        param.content = id_tower_enter_mine_description;
+        param.content = ScriptLocalization.GetWithPara("tower_enter_mine_description", new Dictionary<string, string>() { { "0", Utils.FormatShortThousands(towerMainInfo.Speed * 3600) } }, true);
         param.yes = ScriptLocalization.Get("id_uppercase_yes", true);
         param.no = ScriptLocalization.Get("id_uppercase_no", true);
         param.yesCallback = OnConfirmEnterKingdom;
