@@ -51,7 +51,7 @@ public class MerlinFloorHud : Dialog
     private UISlider _slider;
 
     private bool _uiDirty;
-    private bool _needShowBattleReuslt;
+    private bool _needShowBattleResult;
     private Hashtable troops;
     private long monsterId;
     private string monsterName;
@@ -81,9 +81,9 @@ public class MerlinFloorHud : Dialog
 
         // This runs after UpdateUI in the same frame, so the floor and monster reflect the server
         // state before the result popup opens.
-        if (_needShowBattleReuslt)
+        if (_needShowBattleResult)
         {
-            _needShowBattleReuslt = false;
+            _needShowBattleResult = false;
             ShowBattleResult();
         }
     }
@@ -199,7 +199,7 @@ public class MerlinFloorHud : Dialog
         base.OnShow(orgParam);
 
         _uiDirty = true;
-        _needShowBattleReuslt = false;
+        _needShowBattleResult = false;
 
         UpdateUI();
         UpdatePlayerInfo();
@@ -274,7 +274,7 @@ public class MerlinFloorHud : Dialog
         if (result)
         {
             _uiDirty = true;
-            _needShowBattleReuslt = true;
+            _needShowBattleResult = true;
         }
     }
 
@@ -486,7 +486,7 @@ public class MerlinFloorHud : Dialog
     /// <summary>
     /// The chosen troops and dragon flag are not sent. The request carries only the tower id.
     /// </summary>
-    private void OnMarchClick(Hashtable troops, bool isWidthDragon)
+    private void OnMarchClick(Hashtable troops, bool isWithDragon)
     {
         if (TowerData != null)
         {
